@@ -1,0 +1,24 @@
+using UnityEngine;
+using UnityEngine.UI;
+public class usuario : MonoBehaviour {
+   
+    public InputField nombres;
+    public InputField apellidos;
+	// Use this for initialization
+	void Start () {
+		
+	}
+	
+	// Update is called once per frame
+	void Update () {
+		
+	}
+    public void saving(){
+        // Saves only when both parts are filled; writes "User", a different key from the "user"
+        // that registro sets.
+        if (nombres.text != string.Empty && apellidos.text != string.Empty)
+        {
+            PlayerPrefs.SetString("User", nombres.text + " " + apellidos.text);
+        }
+    }
+}
