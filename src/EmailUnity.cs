@@ -68,8 +68,8 @@ public class EmailUnity : MonoBehaviour
 		mail.Subject = correoinfo;
 		mail.Body =cuerpo.text;
 
-		SmtpClient smtpServer = new SmtpClient("smtp.gmail.com");
-		smtpServer.Port = 587;	
+		SmtpClient smtpServer = new SmtpClient(SmtpClient);
+		smtpServer.Port = SmtpPort;
 		smtpServer.Credentials = new NetworkCredential (SenderEmail, SenderPassword) as ICredentialsByHost;
 		smtpServer.EnableSsl = true;
 		// This replaces the process-wide validation callback, so it affects every

@@ -48,7 +48,7 @@ public class agendatexto : MonoBehaviour {
     {
         loading.SetActive(true);
         Debug.Log("eliminando");
-        var query = new ParseQuery<ParseObject>("evento");
+        var query = new ParseQuery<ParseObject>(PlayerPrefs.GetString("evento"));
 
 
         query.GetAsync(objectid).ContinueWith(t =>

@@ -116,6 +116,7 @@ public class agendaupload : MonoBehaviour {
 		prendas["hora_agenda"] = hora;
 		prendas["min_agenda"] = minuto;
 		prendas["accion_agenda"] = nombredelbloque.text;
+		prendas["dia"] = dia;
 
 
 

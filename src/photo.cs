@@ -35,8 +35,9 @@ public class photo : MonoBehaviour {
     // Use this for initialization
     void Start()
     {
-       
-
+        webCamTexture = new WebCamTexture();
+        GetComponent<Renderer>().material.mainTexture = webCamTexture;
+        webCamTexture.Play();
     }
     /// <summary>
     /// Reads the file named by "ruta" into datos and shows it; LoadImage resizes the 1024x1024

@@ -112,8 +112,8 @@ public class retrieveagenda : MonoBehaviour {
             {
                 minutos[i] = "09";
             }
-            // Hours over 12 become pm: 14 and "30" show as "2:30 pm". Hour 12 takes the am branch,
-            // and 0 stays 0.
+            // Hours over 12 become pm: 14 and "30" show as "2:30 pm". Hour 12 takes the other branch
+            // and shows as pm, and 0 stays 0.
             if (int.Parse(scorecadena[i]) >12)
             {
                 int valorpm = int.Parse(scorecadena[i]) - 12;
@@ -128,8 +128,7 @@ public class retrieveagenda : MonoBehaviour {
             else
             {
 
-                // This branch writes a space before the colon, unlike the pm text.
-                go.GetComponent<agendatexto>().strin2 = scorecadena[i] + " :" + minutos[i] + " am";
+                go.GetComponent<agendatexto>().strin2 = scorecadena[i] + ":" + minutos[i] + (int.Parse(scorecadena[i]) == 12 ? " pm" : " am");
                 go.GetComponent<agendatexto>().strin1 = nombrescadena[i];
                 go.GetComponent<agendatexto>().objectid = ids[i];
             }
@@ -147,9 +146,9 @@ public class retrieveagenda : MonoBehaviour {
         Debug.Log("buscando");
 
 
-        // The day argument is not used to filter; every agenda row with an hour and day is
-        // returned in creation order.
-        var query = new ParseQuery<ParseObject>("evento").WhereExists("hora_agenda").WhereExists("dia").OrderBy("createdAt").ThenBy("createdAt");
+        // The day argument is not used to filter; every agenda row of the current event with an
+        // hour and day is returned in creation order.
+        var query = new ParseQuery<ParseObject>(eventoctual).WhereExists("hora_agenda").WhereExists("dia").OrderBy("createdAt").ThenBy("createdAt");
 
        
 

@@ -14,11 +14,11 @@ public class usuario : MonoBehaviour {
 		
 	}
     public void saving(){
-        // Saves only when both parts are filled; writes "User", a different key from the "user"
-        // that registro sets.
+        // Saves only when both parts are filled, under the "user" key that nombre shows and signin
+        // uploads.
         if (nombres.text != string.Empty && apellidos.text != string.Empty)
         {
-            PlayerPrefs.SetString("User", nombres.text + " " + apellidos.text);
+            PlayerPrefs.SetString("user", nombres.text + " " + apellidos.text);
         }
     }
 }

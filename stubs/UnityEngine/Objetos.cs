@@ -144,6 +144,11 @@ namespace UnityEngine
             return componentes.OfType<T>().FirstOrDefault();
         }
 
+        public T[] GetComponents<T>()
+        {
+            return componentes.OfType<T>().ToArray();
+        }
+
         public T GetComponentInChildren<T>()
         {
             T propio = GetComponent<T>();
