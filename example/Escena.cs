@@ -372,5 +372,5 @@ public static class Escena
         return Todos().Where(o => o.name == partes[0] && (!soloActivos || o.activeInHierarchy)).Skip(n - 1).FirstOrDefault();
     }
 
-    public static T Componente<T>(string nombre) => Buscar(nombre).GetComponent<T>();
+    public static T Componente<T>(string nombre) where T : class => Buscar(nombre)?.GetComponent<T>();
 }
