@@ -54,8 +54,8 @@ public class EncuestaTests : Escenario
     [Fact]
     public void PrendaAlAzarMuestraSuImagenEnElCubo()
     {
-        EventoTests.SembrarPrendas();
         IniciarRegistrado();
+        EventoTests.SembrarPrendas();
         Componente<openning>("menu").open(5);
         Cuadros(1);
         Componente<RAMDON>("prendas").calling();

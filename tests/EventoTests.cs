@@ -23,8 +23,8 @@ public class EventoTests : Escenario
     public void EventosSeListanYElegirUnoAbreSuMenuYSuDescarga()
     {
         string evento = Unico("Congreso");
-        Guardar("eventos", ("nombre_evento", evento), ("fecha_evento", new DateTime(2019, 3, 4)), ("link_descarga", "http://docs.example/" + evento));
         IniciarRegistrado();
+        Guardar("eventos", ("nombre_evento", evento), ("fecha_evento", new DateTime(2019, 3, 4)), ("link_descarga", "http://docs.example/" + evento));
         Componente<openning>("menu").open(6);
         Componente<retrieve>("eventos").reset();
         Hasta(() => Escena.Todos().Any(o => o.GetComponent<botoneventos>()?.texto == evento));
@@ -257,8 +257,8 @@ public class EventoTests : Escenario
     [Fact]
     public void LimiteDePrendasSinVersionProYCamaraDeNuevo()
     {
-        SembrarPrendas();
         IniciarRegistrado();
+        SembrarPrendas();
         Pantallas.changuescreen(5);
         Cuadros(1);
         var foto = Componente<photo>("expositornuevo");
