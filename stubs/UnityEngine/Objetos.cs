@@ -122,7 +122,7 @@ namespace UnityEngine
         public Transform transform { get; }
         public GameObject gameObject => this;
         public bool activeSelf => activo;
-        public bool activeInHierarchy => activo && EnEscena && (transform.parent == null || transform.parent.gameObject.activeInHierarchy);
+        public bool activeInHierarchy => activo && (transform.parent == null ? EnEscena : transform.parent.gameObject.activeInHierarchy);
 
         internal bool EnEscena => !destruido && (transform.parent == null ? !prefab : transform.parent.gameObject.EnEscena);
 
