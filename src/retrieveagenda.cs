@@ -20,6 +20,7 @@ public class retrieveagenda : MonoBehaviour {
     
     public GameObject loading;
     public string eventoquery;
+    public string diaactual;
 
     public int indice;
     public bool activado;
@@ -70,6 +71,7 @@ public class retrieveagenda : MonoBehaviour {
         {
             GameObject go = Instantiate(prefab);
             go.transform.parent = padre;
+            go.GetComponent<agendatexto>().dia = diaactual;
             // Pads single-digit minutes, so "5" shows as 05; non-numeric values throw in
             // int.Parse.
             if(int.Parse(minutos[i])==0)
@@ -113,7 +115,7 @@ public class retrieveagenda : MonoBehaviour {
                 minutos[i] = "09";
             }
             // Hours over 12 become pm: 14 and "30" show as "2:30 pm". Hour 12 takes the other branch
-            // and shows as pm, and 0 stays 0.
+            // and shows as pm, and 0 shows as 12 am.
             if (int.Parse(scorecadena[i]) >12)
             {
                 int valorpm = int.Parse(scorecadena[i]) - 12;
@@ -128,7 +130,7 @@ public class retrieveagenda : MonoBehaviour {
             else
             {
 
-                go.GetComponent<agendatexto>().strin2 = scorecadena[i] + ":" + minutos[i] + (int.Parse(scorecadena[i]) == 12 ? " pm" : " am");
+                go.GetComponent<agendatexto>().strin2 = (int.Parse(scorecadena[i]) == 0 ? "12" : scorecadena[i]) + ":" + minutos[i] + (int.Parse(scorecadena[i]) == 12 ? " pm" : " am");
                 go.GetComponent<agendatexto>().strin1 = nombrescadena[i];
                 go.GetComponent<agendatexto>().objectid = ids[i];
             }
@@ -140,15 +142,15 @@ public class retrieveagenda : MonoBehaviour {
 
     {
         string day = dia;
+        diaactual = day;
 
         loading.SetActive(true);
         indice = 0;
         Debug.Log("buscando");
 
 
-        // The day argument is not used to filter; every agenda row of the current event with an
-        // hour and day is returned in creation order.
-        var query = new ParseQuery<ParseObject>(eventoctual).WhereExists("hora_agenda").WhereExists("dia").OrderBy("createdAt").ThenBy("createdAt");
+        // Every agenda row of the current event with an hour on the day asked for, in creation order.
+        var query = new ParseQuery<ParseObject>(eventoctual).WhereExists("hora_agenda").WhereEqualTo("dia", day).OrderBy("createdAt").ThenBy("createdAt");
 
        
 

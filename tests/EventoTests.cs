@@ -84,23 +84,25 @@ public class EventoTests : Escenario
     public void AgendaMuestraLasHorasDelEventoYBorrarUnBloqueLoQuita()
     {
         string evento = ElegirEvento();
+        Guardar(evento, ("hora_agenda", 0), ("min_agenda", 2), ("accion_agenda", "Apertura"), ("dia", "1"));
         Guardar(evento, ("hora_agenda", 9), ("min_agenda", 5), ("accion_agenda", "Registro"), ("dia", "1"));
+        Guardar(evento, ("hora_agenda", 10), ("min_agenda", 0), ("accion_agenda", "Del dia 2"), ("dia", "2"));
         Guardar(evento, ("hora_agenda", 12), ("min_agenda", 30), ("accion_agenda", "Almuerzo"), ("dia", "1"));
         Guardar(evento, ("hora_agenda", 14), ("min_agenda", 0), ("accion_agenda", "Clausura"), ("dia", "1"));
         Guardar(evento, ("nombre_expositor", "no es agenda"));
         Guardar("evento", ("hora_agenda", 8), ("min_agenda", 0), ("accion_agenda", "De otro evento"), ("dia", "1"));
         Pantallas.changuescreen(2);
         Componente<retrieveagenda>("agenda").reset("1");
-        Hasta(() => Objeto("boton_agenda(Clone)#3") != null);
+        Hasta(() => Objeto("boton_agenda(Clone)#4") != null);
 
         var filas = Escena.Todos().Select(o => o.GetComponent<agendatexto>()).Where(a => a != null).ToList();
-        Assert.Equal(new[] { "Registro 9:05 am", "Almuerzo 12:30 pm", "Clausura 2:00 pm" }, filas.Select(a => a.texto1.text + " " + a.texto2.text));
+        Assert.Equal(new[] { "Apertura 12:02 am", "Registro 9:05 am", "Almuerzo 12:30 pm", "Clausura 2:00 pm" }, filas.Select(a => a.texto1.text + " " + a.texto2.text));
         Assert.Equal(evento, Texto("agenda_evento"));
 
-        filas[1].borrando();
-        Hasta(() => Objeto("boton_agenda(Clone)#3") == null && Objeto("boton_agenda(Clone)#2") != null);
-        Assert.Equal(new[] { "Registro", "Clausura" }, Escena.Todos().Select(o => o.GetComponent<agendatexto>()?.strin1).Where(t => t != null));
-        Assert.Equal(2, Filas(evento, "dia", "1").Count);
+        filas[2].borrando();
+        Hasta(() => Objeto("boton_agenda(Clone)#4") == null && Objeto("boton_agenda(Clone)#3") != null);
+        Assert.Equal(new[] { "Apertura", "Registro", "Clausura" }, Escena.Todos().Select(o => o.GetComponent<agendatexto>()?.strin1).Where(t => t != null));
+        Assert.Equal(3, Filas(evento, "dia", "1").Count);
     }
 
     [Fact]

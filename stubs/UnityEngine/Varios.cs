@@ -15,7 +15,7 @@ namespace UnityEngine
     /// </summary>
     public static class PlayerPrefs
     {
-        public static string archivo = Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.ApplicationData), "unity3d", "playerprefs.json");
+        public static string archivo = Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.ApplicationData, Environment.SpecialFolderOption.DoNotVerify), "unity3d", "playerprefs.json");
         static Dictionary<string, string> valores;
         static readonly object candado = new object();
 
