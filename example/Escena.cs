@@ -236,7 +236,7 @@ public static class Escena
         mail.para = "organizacion@congreso.example";
         mail.texto = Texto(encuestaPantalla, "encuesta_estado");
         mail.loading = Obj("enviando", encuestaPantalla, false);
-        mail.cuerpo = en.modelomail;
+        mail.cuerpo = Texto(Obj("cuerpo", encuestaPantalla, false), "cuerpo_texto");
 
         var prendas = Obj("prendas", activo: false);
         var rd = prendas.AddComponent<RAMDON>();

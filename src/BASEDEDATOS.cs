@@ -135,13 +135,14 @@ public class BASEDEDATOS : MonoBehaviour
     /// </summary>
     public void seleecion1()
     {
+        if (correcto.activeSelf || incorrecto.activeSelf) return;
         if ("A" == opcionCorrecta[PlayerPrefs.GetInt(tipo + "contador")])
         {
             // Points are added only on a correct answer; wrong answers cost nothing.
             totalViforcoins = totalViforcoins + ixrelorCoins[PlayerPrefs.GetInt(tipo + "contador")];
             correcto.SetActive(true);
-            // Each click schedules its own Reset, so two quick clicks within 0.2 s advance two
-            // questions.
+            // Clicks while the correct/incorrect overlay shows are ignored, so one Reset is
+            // scheduled per question.
             Invoke("Reset", 0.2f);
         }
         else
@@ -153,6 +154,7 @@ public class BASEDEDATOS : MonoBehaviour
     }
     public void seleecion2()
     {
+        if (correcto.activeSelf || incorrecto.activeSelf) return;
         if ("B" == opcionCorrecta[PlayerPrefs.GetInt(tipo + "contador")])
         {
             totalViforcoins = totalViforcoins + ixrelorCoins[PlayerPrefs.GetInt(tipo + "contador")];
@@ -167,6 +169,7 @@ public class BASEDEDATOS : MonoBehaviour
     }
     public void seleecion3()
     {
+        if (correcto.activeSelf || incorrecto.activeSelf) return;
         if ("C" == opcionCorrecta[PlayerPrefs.GetInt(tipo + "contador")])
         {
             totalViforcoins = totalViforcoins + ixrelorCoins[PlayerPrefs.GetInt(tipo + "contador")];
@@ -181,6 +184,7 @@ public class BASEDEDATOS : MonoBehaviour
     }
     public void seleecion4()
     {
+        if (correcto.activeSelf || incorrecto.activeSelf) return;
         if ("D" == opcionCorrecta[PlayerPrefs.GetInt(tipo + "contador")])
         {
             totalViforcoins = totalViforcoins + ixrelorCoins[PlayerPrefs.GetInt(tipo + "contador")];

@@ -138,31 +138,27 @@ public class Back4appConnectionSample : MonoBehaviour {
 
             Debug.Log("ejecutado");
             // This loop spins without yielding until the save finishes, blocking that worker
-            // thread.
+            // thread; the outcome is read once it has finished.
             while (!task.IsCompleted)
             {
+            }
 
-
-                if (task.IsFaulted || task.IsCanceled)
+            if (task.IsFaulted || task.IsCanceled)
+            {
+                foreach (var e in task.Exception.InnerExceptions)
                 {
-                    foreach (var e in task.Exception.InnerExceptions)
-                    {
 
-                        // The cast assumes every inner exception is a ParseException; any other
-                        // type throws here.
-                        ParseException parseexception = (ParseException)e;
-                        Debug.Log("parselogin: error message " + parseexception.Message);
-                        Debug.Log("parselogin : error code: " + parseexception.Code);
-                        Debug.Log("no se ha podido registrar el usuario.");
-                        estado = "1";
-                    }
+                    ParseException parseexception = e as ParseException;
+                    Debug.Log("parselogin: error message " + e.Message);
+                    Debug.Log("parselogin : error code: " + parseexception?.Code);
+                    Debug.Log("no se ha podido registrar el usuario.");
+                    estado = "1";
                 }
-                else
-                {
-                    Debug.Log("usuario registrado");
-                    estado = "2";
-                }
-
+            }
+            else
+            {
+                Debug.Log("usuario registrado");
+                estado = "2";
             }
 
 
@@ -230,9 +226,9 @@ public class Back4appConnectionSample : MonoBehaviour {
             foreach (var e in task.Exception.InnerExceptions)
             {
 
-                ParseException parseexception = (ParseException)e;
-                Debug.Log("parselogin: error message " + parseexception.Message);
-                Debug.Log("parselogin : error code: " + parseexception.Code);
+                ParseException parseexception = e as ParseException;
+                Debug.Log("parselogin: error message " + e.Message);
+                Debug.Log("parselogin : error code: " + parseexception?.Code);
                 Debug.Log("no se ha podido registrar el usuario.");
                 botonresgitro.interactable = true;
 

@@ -66,7 +66,7 @@ public class ENCUESTA : MonoBehaviour {
 		cuerpocorreo = cuerpocorreo.Replace ("especialidad@", categoria);
 
 		Debug.Log (cuerpocorreo);
-		modelomail.text = cuerpocorreo;
+		this.gameObject.GetComponent<EmailUnity> ().cuerpo.text = cuerpocorreo;
 		sendemail ();
 	}
 

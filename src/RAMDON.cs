@@ -91,6 +91,8 @@ public class RAMDON : MonoBehaviour
 		{
 			yield return null;
 		}
+		// No garment found (or the query failed): id was not set, so nothing is loaded.
+		if (check.IsFaulted) yield break;
 
 		StartCoroutine(texturizando());
 
@@ -112,6 +114,7 @@ public class RAMDON : MonoBehaviour
 		{
 			yield return null;
 		}
+		if (consulta.IsFaulted) yield break;
 
 		Texture2D tex = new Texture2D (2, 2);
 		tex.LoadImage (dato);

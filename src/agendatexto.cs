@@ -62,9 +62,9 @@ public class agendatexto : MonoBehaviour {
 
                 var gameScore = t.Result;
 
-                // Delete
+                // Delete, and wait for it before the outcome is read
                 var task = gameScore.DeleteAsync();
-
+                System.Threading.SpinWait.SpinUntil(() => task.IsCompleted);
 
 
                 if (task.IsFaulted || task.IsCanceled)
@@ -72,7 +72,7 @@ public class agendatexto : MonoBehaviour {
                     foreach (var e in task.Exception.InnerExceptions)
                     {
 
-                        ParseException parseexception = (ParseException)e;
+                        ParseException parseexception = e as ParseException;
                         Debug.Log("no se ha podido borrar el objeto");
                         borrado = true;
 

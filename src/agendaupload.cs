@@ -132,13 +132,14 @@ public class agendaupload : MonoBehaviour {
 
 			foreach (var e in saveTask.Exception.InnerExceptions) {
 
-				ParseException parseexception = (ParseException)e;
+				ParseException parseexception = e as ParseException;
 
-				texto.text = "parselogin: error message " + parseexception.Message;
+				texto.text = "parselogin: error message " + e.Message;
 
-				texto.text = "parselogin : error code: " + parseexception.Code;
+				texto.text += "\nparselogin : error code: " + parseexception?.Code;
 
 				presionado = false;
+				loadingupdate.SetActive (false);
 
 			}
 

@@ -88,12 +88,14 @@ public class botoexpositor : MonoBehaviour {
 
 				ParseObject nuevoborrador = t.Result;
 				var resultado = nuevoborrador.DeleteAsync();
+				//se espera a que termine el borrado antes de revisar su resultado
+				System.Threading.SpinWait.SpinUntil(() => resultado.IsCompleted);
 
 				if (resultado.IsFaulted || resultado.IsCanceled) {
 
 					foreach (var e in resultado.Exception.InnerExceptions) {
 
-						ParseException parseexception = (ParseException)e; 
+						ParseException parseexception = e as ParseException;
 
 						Debug.Log ("no se ha podido borrar el objeto");
 						borrado = true;

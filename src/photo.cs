@@ -155,6 +155,7 @@ public class photo : MonoBehaviour {
         Texture2D marco = new Texture2D(1024, 1024);
         marco.LoadImage(datos);
         datos = marco.EncodeToPNG();
+        Destroy(marco);
         archivo = new ParseFile("imagen.png", datos);
          Task saveTask = archivo.SaveAsync();
         Debug.Log("subiendo");
@@ -165,11 +166,9 @@ public class photo : MonoBehaviour {
         {
             foreach (var e in saveTask.Exception.InnerExceptions)
             {
-                ParseException parseexception = (ParseException)e;
+                ParseException parseexception = e as ParseException;
                 texto.text = "parselogin: error message " + e.Message;
-                // Each exception overwrites texto, so only the error code of the last one stays
-                // visible.
-                texto.text = "parselogin : error code: " + parseexception.Code;
+                texto.text += "\nparselogin : error code: " + parseexception?.Code;
                 estado = false;
             }
         }
@@ -204,9 +203,9 @@ public class photo : MonoBehaviour {
         {
             foreach (var e in saveTask.Exception.InnerExceptions)
             {
-                ParseException parseexception = (ParseException)e;
+                ParseException parseexception = e as ParseException;
                 texto.text = "parselogin: error message " + e.Message;
-                texto.text = "parselogin : error code: " + parseexception.Code;
+                texto.text += "\nparselogin : error code: " + parseexception?.Code;
                 estado = false;
             }
         }
@@ -298,9 +297,9 @@ public class photo : MonoBehaviour {
         {
             foreach (var e in saveTask.Exception.InnerExceptions)
             {
-                ParseException parseexception = (ParseException)e;
+                ParseException parseexception = e as ParseException;
                 texto.text = "parselogin: error message " + e.Message;
-                texto.text = "parselogin : error code: " + parseexception.Code;
+                texto.text += "\nparselogin : error code: " + parseexception?.Code;
                 estado = false;
             }
         }
@@ -331,9 +330,9 @@ public class photo : MonoBehaviour {
         {
             foreach (var e in saveTask.Exception.InnerExceptions)
             {
-                ParseException parseexception = (ParseException)e;
+                ParseException parseexception = e as ParseException;
                 texto.text = "parselogin: error message " + e.Message;
-                texto.text = "parselogin : error code: " + parseexception.Code;
+                texto.text += "\nparselogin : error code: " + parseexception?.Code;
                 estado = false;
             }
         }

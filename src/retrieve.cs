@@ -76,9 +76,8 @@ public class retrieve : MonoBehaviour
     {
         Debug.Log("buscando");
 
-        // Only rows with a name, sorted by date; a row without fecha_evento or link_descarga
-        // throws on ToString.
-        var query = new ParseQuery<ParseObject>("eventos").WhereExists("nombre_evento").OrderBy("fecha_evento");
+        // Only rows with a name, a date and a link, sorted by date.
+        var query = new ParseQuery<ParseObject>("eventos").WhereExists("nombre_evento").WhereExists("fecha_evento").WhereExists("link_descarga").OrderBy("fecha_evento");
        
         
 
@@ -99,6 +98,8 @@ public class retrieve : MonoBehaviour
 
                 foreach (ParseObject score in scores)
                 {
+                    // Results go into fixed-size arrays; rows past their length are not shown.
+                    if (indice == urldescargas.Length) break;
                     string nombre = score["nombre_evento"].ToString();
                     string fecha = score["fecha_evento"].ToString();
                     string descarga = score["link_descarga"].ToString();
@@ -109,8 +110,6 @@ public class retrieve : MonoBehaviour
 
                     Debug.Log("registrado");
                   
-                    // Results go into fixed-size arrays; more rows than their length throws and
-                    // the list is never built.
                     nombrescadena[indice]=fecha;
                     scorecadena[indice]=nombre;
 

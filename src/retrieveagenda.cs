@@ -149,8 +149,9 @@ public class retrieveagenda : MonoBehaviour {
         Debug.Log("buscando");
 
 
-        // Every agenda row of the current event with an hour on the day asked for, in creation order.
-        var query = new ParseQuery<ParseObject>(eventoctual).WhereExists("hora_agenda").WhereEqualTo("dia", day).OrderBy("createdAt").ThenBy("createdAt");
+        // Every agenda row of the current event with an hour, minutes and name on the day asked
+        // for, in creation order.
+        var query = new ParseQuery<ParseObject>(eventoctual).WhereExists("hora_agenda").WhereExists("min_agenda").WhereExists("accion_agenda").WhereEqualTo("dia", day).OrderBy("createdAt").ThenBy("createdAt");
 
        
 
@@ -169,9 +170,8 @@ public class retrieveagenda : MonoBehaviour {
 
                 foreach (ParseObject score in scores)
                 {
+                    if (indice == ids.Length) break;
                     string accion = score["hora_agenda"].ToString(); 
-                    // min_agenda is not required by the query, so a row lacking it throws here and
-                    // stops the loop.
                     string minutos = score["min_agenda"].ToString();
                     string nombre = score["accion_agenda"].ToString();
                     string objectId=score.ObjectId.ToString();

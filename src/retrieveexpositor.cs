@@ -81,7 +81,7 @@ public class retrieveexpositor : MonoBehaviour {
 		loading.SetActive (true);
 		indice = 0;
 		Debug.Log ("buscando");
-		ParseQuery<ParseObject> query = ParseObject.GetQuery (eventoctual).WhereExists("nombre_expositor");
+		ParseQuery<ParseObject> query = ParseObject.GetQuery (eventoctual).WhereExists("nombre_expositor").WhereExists("titulo_expositor").WhereExists("contenido_expositor").WhereExists("imagencurriculo");
 
 		query.FindAsync ().ContinueWith (t => {
 
@@ -100,6 +100,7 @@ public class retrieveexpositor : MonoBehaviour {
 
 
 				foreach (var consulta in preguntaconRespuestasAqui) {
+					if (indice == ids.Length) break;
 					string nombreexpositor = consulta ["nombre_expositor"].ToString ();
 					string tituloexpositor = consulta ["titulo_expositor"].ToString ();
 					string contenidoexpositor = consulta ["contenido_expositor"].ToString ();

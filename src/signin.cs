@@ -10,9 +10,9 @@ using UnityEngine.UI;
 /// row.
 /// </summary>
 public class signin : MonoBehaviour {
-    public string AplicacionId;
-    public string NetKey;
-    public string serverstring;
+    public string AplicacionId = "YOUR_APPLICATION_ID";
+    public string NetKey = "YOUR_WINDOWS_KEY";
+    public string serverstring = "https://parseapi.back4app.com";
     public InputField nombre;
     public string gender;
     public Text texto;
@@ -21,11 +21,11 @@ public class signin : MonoBehaviour {
     // Use this for initialization
     void Start () {
         // Initialize must run before any ParseObject is saved elsewhere in the scene.
-        var serverURI = "https://parseapi.back4app.com";
+        var serverURI = serverstring;
         ParseClient.Initialize(new ParseClient.Configuration
         {
-            ApplicationId = "YOUR_APPLICATION_ID",
-            WindowsKey = "YOUR_WINDOWS_KEY",
+            ApplicationId = AplicacionId,
+            WindowsKey = NetKey,
             Server = serverURI
            
         });
@@ -74,9 +74,9 @@ public class signin : MonoBehaviour {
         {
             foreach (var e in saveTask.Exception.InnerExceptions)
             {
-                ParseException parseexception = (ParseException)e;
+                ParseException parseexception = e as ParseException;
                 texto.text = "parselogin: error message " + e.Message;
-                texto.text = "parselogin : error code: " + parseexception.Code;
+                texto.text += "\nparselogin : error code: " + parseexception?.Code;
             }
         }
         else
@@ -104,9 +104,9 @@ public class signin : MonoBehaviour {
         {
             foreach (var e in saveTask.Exception.InnerExceptions)
             {
-                ParseException parseexception = (ParseException)e;
+                ParseException parseexception = e as ParseException;
                 texto.text = "parselogin: error message " + e.Message;
-                texto.text = "parselogin : error code: " + parseexception.Code;
+                texto.text += "\nparselogin : error code: " + parseexception?.Code;
             }
         }
         else
@@ -135,9 +135,9 @@ public class signin : MonoBehaviour {
         {
             foreach (var e in saveTask.Exception.InnerExceptions)
             {
-                ParseException parseexception = (ParseException)e;
+                ParseException parseexception = e as ParseException;
                 texto.text = "parselogin: error message " + e.Message;
-                texto.text = "parselogin : error code: " + parseexception.Code;
+                texto.text += "\nparselogin : error code: " + parseexception?.Code;
             }
         }
         else
@@ -165,9 +165,9 @@ public class signin : MonoBehaviour {
         {
             foreach (var e in saveTask.Exception.InnerExceptions)
             {
-                ParseException parseexception = (ParseException)e;
+                ParseException parseexception = e as ParseException;
                 texto.text = "parselogin: error message " + e.Message;
-                texto.text = "parselogin : error code: " + parseexception.Code;
+                texto.text += "\nparselogin : error code: " + parseexception?.Code;
             }
         }
         else
@@ -198,9 +198,9 @@ public class signin : MonoBehaviour {
         {
             foreach (var e in saveTask.Exception.InnerExceptions)
             {
-                ParseException parseexception = (ParseException)e;
+                ParseException parseexception = e as ParseException;
                 texto.text = "parselogin: error message " + e.Message;
-                texto.text = "parselogin : error code: " + parseexception.Code;
+                texto.text += "\nparselogin : error code: " + parseexception?.Code;
             }
         }
         else

@@ -7,14 +7,14 @@ using Xunit;
 
 public class EncuestaTests : Escenario
 {
-    static void ResponderEncuesta()
+    static void ResponderEncuesta(int vuelta = 0)
     {
         Componente<openning>("menu").open(4);
         Cuadros(1);
         for (int i = 1; i <= 14; i++)
         {
             Assert.True(Activo("p" + i));
-            Componente<botonencuesta>("p" + i + "_" + (i % 3 + 1)).seleccionado();
+            Componente<botonencuesta>("p" + i + "_" + ((i + vuelta) % 3 + 1)).seleccionado();
         }
         Escribir("comentario", "Muy buen congreso");
         Componente<inputencuesta>("p15_enviar").seleccionado();
@@ -32,12 +32,18 @@ public class EncuestaTests : Escenario
 
         Assert.Equal("La encuesta se ha enviado correctamente..", Texto("encuesta_estado"));
         Assert.False(Activo("enviando"));
-        var correo = File.ReadAllText(Directory.GetFiles(carpeta).OrderBy(File.GetLastWriteTimeUtc).Last()).Replace("=\r\n", "").Replace("=0A", "\n");
+        string Ultimo() => File.ReadAllText(Directory.GetFiles(carpeta).OrderBy(File.GetLastWriteTimeUtc).Last()).Replace("=\r\n", "").Replace("=0A", "\n");
+        var correo = Ultimo();
         Assert.Equal(antes + 1, Directory.GetFiles(carpeta).Length);
         Assert.Contains("Subject: ana@congreso.example", correo);
         Assert.Contains("To: organizacion@congreso.example", correo);
         Assert.Contains("Pais: Ecuador\nEspecialidad: Pediatria\nPregunta 1: Buena\nPregunta 2: Regular\nPregunta 3: Excelente", correo);
         Assert.Contains("Pregunta 15: Muy buen congreso", correo);
+
+        Componente<ENCUESTA>("encuesta").Reset();
+        ResponderEncuesta(1);
+        Hasta(() => Texto("encuesta_estado") != "enviando encuesta..");
+        Assert.Contains("Pais: Ecuador\nEspecialidad: Pediatria\nPregunta 1: Regular", Ultimo());
     }
 
     [Fact]
@@ -63,6 +69,14 @@ public class EncuestaTests : Escenario
 
         Assert.Equal((3, 2), (Componente<Renderer>("cubo").material.mainTexture.width, Componente<Renderer>("cubo").material.mainTexture.height));
         Assert.Equal(Png, Componente<RAMDON>("prendas").dato);
+
+        var prendas = Componente<RAMDON>("prendas");
+        prendas.cubo.GetComponent<Renderer>().material.mainTexture = null;
+        prendas.tipo = "inferior";
+        prendas.calling();
+        var fin = DateTime.Now.AddSeconds(0.5);
+        Hasta(() => prendas.count == 0 && DateTime.Now > fin);
+        Assert.Null(prendas.cubo.GetComponent<Renderer>().material.mainTexture);
     }
 
     [Fact]

@@ -49,6 +49,21 @@ public abstract class Escenario
         return cedula;
     }
 
+    /// <summary>Runs the steps with the Parse server out of reach, as a device offline.</summary>
+    protected static void SinConexion(Action pasos)
+    {
+        string servidor = Environment.GetEnvironmentVariable("PARSE_SERVER_URL");
+        Environment.SetEnvironmentVariable("PARSE_SERVER_URL", "http://127.0.0.1:9/");
+        try
+        {
+            pasos();
+        }
+        finally
+        {
+            Environment.SetEnvironmentVariable("PARSE_SERVER_URL", servidor);
+        }
+    }
+
     protected static string Unico(string prefijo) => prefijo + Guid.NewGuid().ToString("N");
 
     protected static void Cuadros(int n)

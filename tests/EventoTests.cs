@@ -25,6 +25,11 @@ public class EventoTests : Escenario
         string evento = Unico("Congreso");
         IniciarRegistrado();
         Guardar("eventos", ("nombre_evento", evento), ("fecha_evento", new DateTime(2019, 3, 4)), ("link_descarga", "http://docs.example/" + evento));
+        Guardar("eventos", ("nombre_evento", "Sin fecha"));
+        for (int i = 0; i < 20; i++)
+        {
+            Guardar("eventos", ("nombre_evento", "Futuro"), ("fecha_evento", new DateTime(2030, 1, 1)), ("link_descarga", "http://docs.example/"));
+        }
         Componente<openning>("menu").open(6);
         Componente<retrieve>("eventos").reset();
         Hasta(() => Escena.Todos().Any(o => o.GetComponent<botoneventos>()?.texto == evento));
@@ -89,6 +94,7 @@ public class EventoTests : Escenario
         Guardar(evento, ("hora_agenda", 10), ("min_agenda", 0), ("accion_agenda", "Del dia 2"), ("dia", "2"));
         Guardar(evento, ("hora_agenda", 12), ("min_agenda", 30), ("accion_agenda", "Almuerzo"), ("dia", "1"));
         Guardar(evento, ("hora_agenda", 14), ("min_agenda", 0), ("accion_agenda", "Clausura"), ("dia", "1"));
+        Guardar(evento, ("hora_agenda", 11), ("accion_agenda", "Sin minutos"), ("dia", "1"));
         Guardar(evento, ("nombre_expositor", "no es agenda"));
         Guardar("evento", ("hora_agenda", 8), ("min_agenda", 0), ("accion_agenda", "De otro evento"), ("dia", "1"));
         Pantallas.changuescreen(2);
@@ -102,7 +108,7 @@ public class EventoTests : Escenario
         filas[2].borrando();
         Hasta(() => Objeto("boton_agenda(Clone)#4") == null && Objeto("boton_agenda(Clone)#3") != null);
         Assert.Equal(new[] { "Apertura", "Registro", "Clausura" }, Escena.Todos().Select(o => o.GetComponent<agendatexto>()?.strin1).Where(t => t != null));
-        Assert.Equal(3, Filas(evento, "dia", "1").Count);
+        Assert.Equal(4, Filas(evento, "dia", "1").Count);
     }
 
     [Fact]
@@ -162,6 +168,7 @@ public class EventoTests : Escenario
         var foto = new ParseFile("foto.png", Png);
         foto.SaveAsync().Wait();
         Guardar(evento, ("nombre_expositor", "Dra Lopez"), ("titulo_expositor", "Cardiologa"), ("contenido_expositor", "Jefa de servicio"), ("imagencurriculo", foto));
+        Guardar(evento, ("nombre_expositor", "Sin foto"));
         Pantallas.changuescreen(4);
         Componente<retrieveexpositor>("expositores").reset();
         Hasta(() => Componente<botoexpositor>("boton_expositor(Clone)")?.imagendoctor.sprite != null);
@@ -175,7 +182,7 @@ public class EventoTests : Escenario
         Pantallas.changuescreen(4);
         Cuadros(1);
         boton.borrando();
-        Hasta(() => !Filas(evento).Any() && !Componente<retrieveexpositor>("expositores").loading.activeSelf);
+        Hasta(() => Filas(evento).Count == 1 && !Componente<retrieveexpositor>("expositores").loading.activeSelf);
         Assert.Null(Objeto("boton_expositor(Clone)"));
     }
 
@@ -221,6 +228,33 @@ public class EventoTests : Escenario
         var fila = Filas(evento).Single();
         Assert.Equal("Programa", fila["nombre_doc"]);
         Assert.EndsWith("doc.pdf", fila.Get<ParseFile>("documento").Name);
+    }
+
+    [Fact]
+    public void GuardarSinConexionMuestraElErrorYQuitaLaEspera()
+    {
+        SinConexion(() =>
+        {
+            Iniciar();
+            Escribir("ev_nombre", "Congreso");
+            Escribir("ev_link", "http://docs.example/programa.pdf");
+            Escribir("bloque", "Apertura");
+            Escribir("preg_texto", "Dosis?");
+            Escribir("preg_expositor", "Dra Lopez");
+            foreach (var (pantalla, subir, mensaje, espera) in new (int, Action, string, string)[]
+            {
+                (7, Componente<eventoupload>("eventonuevo").callupload, "ev_mensaje", "guardandoevento"),
+                (3, Componente<agendaupload>("agendanueva").callupload, "bloque_mensaje", "guardandobloque"),
+                (8, Componente<canvaspregunta>("pregunta").callupload, "preg_mensaje", "enviandopregunta"),
+            })
+            {
+                Pantallas.changuescreen(pantalla);
+                subir();
+                Hasta(() => Texto(mensaje).EndsWith("error code: ConnectionFailed"));
+                Assert.StartsWith("parselogin: error message", Texto(mensaje));
+                Assert.False(Activo(espera));
+            }
+        });
     }
 
     [Fact]

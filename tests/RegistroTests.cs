@@ -1,4 +1,3 @@
-using System;
 using System.Linq;
 using UnityEngine;
 using UnityEngine.UI;
@@ -84,9 +83,7 @@ public class RegistroTests : Escenario
     [Fact]
     public void RegistroEnElServidorFallidoMuestraElErrorYHabilitaElBoton()
     {
-        string servidor = Environment.GetEnvironmentVariable("PARSE_SERVER_URL");
-        Environment.SetEnvironmentVariable("PARSE_SERVER_URL", "http://127.0.0.1:9/");
-        try
+        SinConexion(() =>
         {
             PlayerPrefs.SetString("user", "ana");
             PlayerPrefs.SetString("pais", "Peru");
@@ -101,11 +98,7 @@ public class RegistroTests : Escenario
             Assert.True(Componente<Button>("botonregistro").interactable);
             Assert.True(Activo("registroservidor"));
             Assert.Equal("1", PlayerPrefs.GetString("cedula"));
-        }
-        finally
-        {
-            Environment.SetEnvironmentVariable("PARSE_SERVER_URL", servidor);
-        }
+        });
     }
 
     [Fact]

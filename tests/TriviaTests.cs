@@ -59,6 +59,7 @@ public class TriviaTests : Escenario
         Assert.Equal("20 IXRELOR COINS", Texto("trivia_coins"));
         quiz.seleecion3();
         Assert.True(Activo("respuestacorrecta"));
+        quiz.seleecion3();
         Assert.Equal(20, quiz.totalViforcoins);
     }
 
@@ -88,6 +89,19 @@ public class TriviaTests : Escenario
         Cuadros(1);
         Assert.False(Activo("panelcorrecto"));
         Assert.True(Activo("panelerror"));
+    }
+
+    [Fact]
+    public void SincronizarSinConexionInformaElFallo()
+    {
+        var fila = Filas("gamescore", "cedula", IniciarRegistrado()).Single();
+        SinConexion(() =>
+        {
+            Iniciar();
+            Componente<Back4appConnectionSample>("jugador").sincronizar2(fila);
+            Hasta(() => Registro().Contains("no se ha podido registrar el usuario."));
+        });
+        Assert.DoesNotContain("usuario registrado", Registro());
     }
 
     [Fact]
