@@ -65,10 +65,10 @@ public class Back4appConnectionSample : MonoBehaviour {
             else
             {
                 var scores = t.Result;
-                foreach (var score2 in scores)
+                foreach (var fila in scores)
                 {
-                    string objectId = score2.ObjectId;
-                    sincronizar(score2, tipo, score);
+                    string objectId = fila.ObjectId;
+                    sincronizar(fila, tipo, score);
                     Debug.Log("Score: " + score);
                 }
             }
@@ -96,12 +96,12 @@ public class Back4appConnectionSample : MonoBehaviour {
             else
             {
                var scores = t.Result;
-                foreach (var score2 in scores)
+                foreach (var fila in scores)
                 {
-                    string objectId = score2.ObjectId;
+                    string objectId = fila.ObjectId;
                    
                    
-                        sincronizar2(score2);
+                        sincronizar2(fila);
                      
                    
                     }
@@ -190,7 +190,7 @@ public class Back4appConnectionSample : MonoBehaviour {
         }
         else
         {
-            StartCoroutine(uploadingtrivia1());
+            StartCoroutine(uploadingregistro());
             // The button stays disabled until the upload fails, preventing duplicate rows from
             // repeated taps.
             botonresgitro.interactable = false;
@@ -206,7 +206,7 @@ public class Back4appConnectionSample : MonoBehaviour {
         gameScore["playerName"] = "pedro ramos";
         var task = gameScore.SaveAsync();
     }
-  private  IEnumerator uploadingtrivia1()
+  private  IEnumerator uploadingregistro()
     {
         ParseObject gameScore = new ParseObject("gamescore");
         gameScore["cedula"] = cedula.text;

@@ -32,9 +32,9 @@ public class ENCUESTA : MonoBehaviour {
 	
 	}
 
-	public void responder(string repst){
+	public void responder(string respuesta){
 		if (indice < respuestastextos.Length) {
-			respuestastextos [indice] = repst;
+			respuestastextos [indice] = respuesta;
 			indice++;
 			changuescreen ();
 		} else {
@@ -44,8 +44,8 @@ public class ENCUESTA : MonoBehaviour {
 	public void construirmail(){
 		cuerpocorreo = modelomail.text;
 
-		string categoria = PlayerPrefs.GetString ("especialidad");
-		string titular = PlayerPrefs.GetString ("pais");
+		string especialidad = PlayerPrefs.GetString ("especialidad");
+		string pais = PlayerPrefs.GetString ("pais");
 
 		cuerpocorreo = cuerpocorreo.Replace ("respuestacero", respuestastextos [0]);
 		cuerpocorreo = cuerpocorreo.Replace ("respuestauno",respuestastextos[1]);
@@ -62,8 +62,8 @@ public class ENCUESTA : MonoBehaviour {
 		cuerpocorreo = cuerpocorreo.Replace ("respuestadoce",respuestastextos[12]);
 		cuerpocorreo = cuerpocorreo.Replace ("respuestatrece",respuestastextos[13]);
 		cuerpocorreo = cuerpocorreo.Replace ("respuestacatorce",respuestastextos[14]);
-		cuerpocorreo = cuerpocorreo.Replace ("pais@", titular);
-		cuerpocorreo = cuerpocorreo.Replace ("especialidad@", categoria);
+		cuerpocorreo = cuerpocorreo.Replace ("pais@", pais);
+		cuerpocorreo = cuerpocorreo.Replace ("especialidad@", especialidad);
 
 		Debug.Log (cuerpocorreo);
 		this.gameObject.GetComponent<EmailUnity> ().cuerpo.text = cuerpocorreo;

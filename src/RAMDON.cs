@@ -15,7 +15,7 @@ public class RAMDON : MonoBehaviour
 	public float numero;
 	public int number;
 	private float x;
-	private int y;
+	private int posicion;
 	public GameObject cubo;
 	public byte[] dato;
 
@@ -57,8 +57,8 @@ public class RAMDON : MonoBehaviour
 
 		numero = count * number;
 		x = numero / 10;
-		y = (int) x;
-		Debug.Log(y);
+		posicion = (int) x;
+		Debug.Log(posicion);
 
 		StartCoroutine(view());
 
@@ -75,15 +75,15 @@ public class RAMDON : MonoBehaviour
 		var check = query.FindAsync ().ContinueWith (t => 
 			{
 				IEnumerable<ParseObject> results = t.Result;
-				List<ParseObject> something = new List<ParseObject>();
+				List<ParseObject> prendas = new List<ParseObject>();
 
-				foreach(var data in results)
+				foreach(var prenda in results)
 				{
-					something = results.ToList();
+					prendas = results.ToList();
 
 				}
 
-				id = something[y].ObjectId;
+				id = prendas[posicion].ObjectId;
 
 			});
 

@@ -60,10 +60,10 @@ public class agendatexto : MonoBehaviour {
             else
             {
 
-                var gameScore = t.Result;
+                var bloque = t.Result;
 
                 // Delete, and wait for it before the outcome is read
-                var task = gameScore.DeleteAsync();
+                var task = bloque.DeleteAsync();
                 System.Threading.SpinWait.SpinUntil(() => task.IsCompleted);
 
 

@@ -112,15 +112,15 @@ public class agendaupload : MonoBehaviour {
 	{
 		texto.text = "guardando por favor espere..";
 
-		ParseObject prendas = new ParseObject (eventoquery);
-		prendas["hora_agenda"] = hora;
-		prendas["min_agenda"] = minuto;
-		prendas["accion_agenda"] = nombredelbloque.text;
-		prendas["dia"] = dia;
+		ParseObject bloque = new ParseObject (eventoquery);
+		bloque["hora_agenda"] = hora;
+		bloque["min_agenda"] = minuto;
+		bloque["accion_agenda"] = nombredelbloque.text;
+		bloque["dia"] = dia;
 
 
 
-		var saveTask = prendas.SaveAsync ();
+		var saveTask = bloque.SaveAsync ();
 		Debug.Log ("ejecutado");
 		while (!saveTask.IsCompleted) {
 

@@ -86,8 +86,8 @@ public class botoexpositor : MonoBehaviour {
 
 			} else {
 
-				ParseObject nuevoborrador = t.Result;
-				var resultado = nuevoborrador.DeleteAsync();
+				ParseObject expositor = t.Result;
+				var resultado = expositor.DeleteAsync();
 				//se espera a que termine el borrado antes de revisar su resultado
 				System.Threading.SpinWait.SpinUntil(() => resultado.IsCompleted);
 

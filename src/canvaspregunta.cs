@@ -58,19 +58,19 @@ public class canvaspregunta : MonoBehaviour {
 	IEnumerator uploadingobject()
 	{
 
-		string nombre = PlayerPrefs.GetString ("pais");
-		string codigo = PlayerPrefs.GetString ("especialidad");
+		string pais = PlayerPrefs.GetString ("pais");
+		string especialidad = PlayerPrefs.GetString ("especialidad");
 		texto.text = "Guardando por favor espere..";
 
-		ParseObject prendas = new ParseObject ("evento");
-		prendas["pais"] = nombre;
-		prendas["especialidad"] = codigo;
-		prendas["pregunta_pregunta"] = preguntainput.text;
-		prendas["expositor_pregunta"] = expositorinput.text;
+		ParseObject pregunta = new ParseObject ("evento");
+		pregunta["pais"] = pais;
+		pregunta["especialidad"] = especialidad;
+		pregunta["pregunta_pregunta"] = preguntainput.text;
+		pregunta["expositor_pregunta"] = expositorinput.text;
 
 
 
-		var saveTask = prendas.SaveAsync ();
+		var saveTask = pregunta.SaveAsync ();
 		Debug.Log ("ejecutado");
 		while (!saveTask.IsCompleted) {
 

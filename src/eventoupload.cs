@@ -138,14 +138,14 @@ public int dia = 1;
 		string fecha = mes.ToString() + "/" + dia.ToString () + "/" + ano.ToString () + " 00:00:00";
 		texto.text = "guardando por favor espere..";
 
-		ParseObject prendas = new ParseObject ("eventos");
-		prendas["fecha_evento"] = DateTime.Parse(fecha, CultureInfo.InvariantCulture);
-		prendas["nombre_evento"] = nombreEvento.text;
-		prendas["link_descarga"] = linkdescarga.text;
+		ParseObject evento = new ParseObject ("eventos");
+		evento["fecha_evento"] = DateTime.Parse(fecha, CultureInfo.InvariantCulture);
+		evento["nombre_evento"] = nombreEvento.text;
+		evento["link_descarga"] = linkdescarga.text;
 
 
 
-		var saveTask = prendas.SaveAsync ();
+		var saveTask = evento.SaveAsync ();
 		Debug.Log ("ejecutado");
 		while (!saveTask.IsCompleted) {
 

@@ -190,12 +190,12 @@ public class photo : MonoBehaviour {
     IEnumerator uploadingobject()
     {
         string eventoactual = PlayerPrefs.GetString("evento");
-        ParseObject prendas = new ParseObject(this.eventoquery);
-        prendas["nombre_expositor"] = this.nombre.text;
-        prendas["titulo_expositor"] = this.titulo.text;
-        prendas["contenido_expositor"] = this.contenido.text;
-        prendas["imagencurriculo"] = archivo;
-        Task saveTask = prendas.SaveAsync();
+        ParseObject expositor = new ParseObject(this.eventoquery);
+        expositor["nombre_expositor"] = this.nombre.text;
+        expositor["titulo_expositor"] = this.titulo.text;
+        expositor["contenido_expositor"] = this.contenido.text;
+        expositor["imagencurriculo"] = archivo;
+        Task saveTask = expositor.SaveAsync();
         Debug.Log("ejecutado");
         while (!saveTask.IsCompleted)
             yield return null;
@@ -318,11 +318,11 @@ public class photo : MonoBehaviour {
     IEnumerator uploadingobjectpdf()
     {
         string eventoactual = PlayerPrefs.GetString("evento");
-        ParseObject prendas = new ParseObject(this.eventoquery);
-        prendas["nombre_doc"] = this.nombre.text;
-        prendas["documento"] = archivo;
+        ParseObject documento = new ParseObject(this.eventoquery);
+        documento["nombre_doc"] = this.nombre.text;
+        documento["documento"] = archivo;
 
-        Task saveTask = prendas.SaveAsync();
+        Task saveTask = documento.SaveAsync();
         Debug.Log("ejecutado");
         while (!saveTask.IsCompleted)
             yield return null;

@@ -93,16 +93,16 @@ public class retrieve : MonoBehaviour
             else
             {
                 
-                IEnumerable<ParseObject> scores = t.Result;
+                IEnumerable<ParseObject> eventos = t.Result;
                
 
-                foreach (ParseObject score in scores)
+                foreach (ParseObject evento in eventos)
                 {
                     // Results go into fixed-size arrays; rows past their length are not shown.
                     if (indice == urldescargas.Length) break;
-                    string nombre = score["nombre_evento"].ToString();
-                    string fecha = score["fecha_evento"].ToString();
-                    string descarga = score["link_descarga"].ToString();
+                    string nombre = evento["nombre_evento"].ToString();
+                    string fecha = evento["fecha_evento"].ToString();
+                    string descarga = evento["link_descarga"].ToString();
 
                     Debug.Log(fecha);
                     Debug.Log(nombre);

@@ -165,26 +165,25 @@ public class retrieveagenda : MonoBehaviour {
             else
             {
 
-                IEnumerable<ParseObject> scores = t.Result;
+                IEnumerable<ParseObject> bloques = t.Result;
 
 
-                foreach (ParseObject score in scores)
+                foreach (ParseObject bloque in bloques)
                 {
                     if (indice == ids.Length) break;
-                    string accion = score["hora_agenda"].ToString(); 
-                    string minutos = score["min_agenda"].ToString();
-                    string nombre = score["accion_agenda"].ToString();
-                    string objectId=score.ObjectId.ToString();
+                    string hora = bloque["hora_agenda"].ToString();
+                    string minuto = bloque["min_agenda"].ToString();
+                    string nombre = bloque["accion_agenda"].ToString();
+                    string objectId=bloque.ObjectId;
 
                     Debug.Log(nombre);
-                    Debug.Log(accion);
+                    Debug.Log(hora);
 
                     Debug.Log("registrado");
 
                     nombrescadena[indice] = nombre;
-                    scorecadena[indice] = accion;
-                    // this. is needed because a local named minutos shadows the array.
-                    this.minutos[indice] = minutos;
+                    scorecadena[indice] = hora;
+                    minutos[indice] = minuto;
                     this.ids[indice] = objectId;
                     
                     

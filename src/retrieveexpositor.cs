@@ -32,11 +32,11 @@ public class retrieveexpositor : MonoBehaviour {
 		indice = 0;
 		eventoctual = PlayerPrefs.GetString ("evento");
 		//iterar para eliminar los objetos;
-		GameObject[] Expositor = GameObject.FindGameObjectsWithTag ("boton_expositor");
+		GameObject[] hijos = GameObject.FindGameObjectsWithTag ("boton_expositor");
 
-		for (int i = 0; i < Expositor.Length; i++) {
+		for (int i = 0; i < hijos.Length; i++) {
 
-			Destroy (Expositor [i]);
+			Destroy (hijos [i]);
 		}
 			
 		recibiendo ();
@@ -96,16 +96,16 @@ public class retrieveexpositor : MonoBehaviour {
 			} else {
 
 				Debug.Log ("si se ha podido consultar");
-				IEnumerable<ParseObject> preguntaconRespuestasAqui = t.Result;
+				IEnumerable<ParseObject> expositores = t.Result;
 
 
-				foreach (var consulta in preguntaconRespuestasAqui) {
+				foreach (var expositor in expositores) {
 					if (indice == ids.Length) break;
-					string nombreexpositor = consulta ["nombre_expositor"].ToString ();
-					string tituloexpositor = consulta ["titulo_expositor"].ToString ();
-					string contenidoexpositor = consulta ["contenido_expositor"].ToString ();
-					ParseFile imagendescarga = consulta.Get<ParseFile> ("imagencurriculo");
-					string objectId = consulta.ObjectId.ToString ();
+					string nombreexpositor = expositor ["nombre_expositor"].ToString ();
+					string tituloexpositor = expositor ["titulo_expositor"].ToString ();
+					string contenidoexpositor = expositor ["contenido_expositor"].ToString ();
+					ParseFile imagendescarga = expositor.Get<ParseFile> ("imagencurriculo");
+					string objectId = expositor.ObjectId;
 					print (contenidoexpositor);
 					print (nombreexpositor);
 					Debug.Log ("registrado");
