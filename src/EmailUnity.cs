@@ -70,7 +70,7 @@ public class EmailUnity : MonoBehaviour
 
 		SmtpClient smtpServer = new SmtpClient(SmtpClient);
 		smtpServer.Port = SmtpPort;
-		smtpServer.Credentials = new NetworkCredential (SenderEmail, SenderPassword) as ICredentialsByHost;
+		smtpServer.Credentials = new NetworkCredential (SenderEmail, SenderPassword);
 		smtpServer.EnableSsl = true;
 		// This replaces the process-wide validation callback, so it affects every
 		// ServicePointManager connection, not just this mail.
