@@ -64,10 +64,8 @@ public class Back4appConnectionSample : MonoBehaviour {
             }
             else
             {
-                var scores = t.Result;
-                foreach (var fila in scores)
+                foreach (var fila in t.Result)
                 {
-                    string objectId = fila.ObjectId;
                     sincronizar(fila, tipo, score);
                     Debug.Log("Score: " + score);
                 }
@@ -95,10 +93,8 @@ public class Back4appConnectionSample : MonoBehaviour {
             }
             else
             {
-               var scores = t.Result;
-                foreach (var fila in scores)
+                foreach (var fila in t.Result)
                 {
-                    string objectId = fila.ObjectId;
                    
                    
                         sincronizar2(fila);
@@ -120,7 +116,7 @@ public class Back4appConnectionSample : MonoBehaviour {
 
 
             objeto[celda] = puntuacion;
-            var task = objeto.SaveAsync();
+            objeto.SaveAsync();
         });
         
     }
@@ -204,7 +200,7 @@ public class Back4appConnectionSample : MonoBehaviour {
     { var gameScore = new ParseObject("GameSocre");
         gameScore["score"] = 17897;
         gameScore["playerName"] = "pedro ramos";
-        var task = gameScore.SaveAsync();
+        gameScore.SaveAsync();
     }
   private  IEnumerator uploadingregistro()
     {

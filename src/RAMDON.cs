@@ -74,14 +74,7 @@ public class RAMDON : MonoBehaviour
 		ParseQuery<ParseObject> query = ParseObject.GetQuery("prendas").WhereEqualTo("categoria", categoria).WhereEqualTo("tipo", tipo);
 		var check = query.FindAsync ().ContinueWith (t => 
 			{
-				IEnumerable<ParseObject> results = t.Result;
-				List<ParseObject> prendas = new List<ParseObject>();
-
-				foreach(var prenda in results)
-				{
-					prendas = results.ToList();
-
-				}
+				List<ParseObject> prendas = t.Result.ToList();
 
 				id = prendas[posicion].ObjectId;
 
@@ -104,9 +97,7 @@ public class RAMDON : MonoBehaviour
 
 		var consulta = query.GetAsync(id).ContinueWith( t=>
 				{
-					var result = t.Result;
-
-					dato = result.Get<byte[]>("prendaimagenbyte");
+					dato = t.Result.Get<byte[]>("prendaimagenbyte");
 
 				});
 
@@ -118,6 +109,6 @@ public class RAMDON : MonoBehaviour
 
 		Texture2D tex = new Texture2D (2, 2);
 		tex.LoadImage (dato);
-		cubo.GetComponent<Renderer>().material.mainTexture = tex as Texture;
+		cubo.GetComponent<Renderer>().material.mainTexture = tex;
 	}
 }

@@ -60,10 +60,8 @@ public class agendatexto : MonoBehaviour {
             else
             {
 
-                var bloque = t.Result;
-
                 // Delete, and wait for it before the outcome is read
-                var task = bloque.DeleteAsync();
+                var task = t.Result.DeleteAsync();
                 System.Threading.SpinWait.SpinUntil(() => task.IsCompleted);
 
 
@@ -72,7 +70,6 @@ public class agendatexto : MonoBehaviour {
                     foreach (var e in task.Exception.InnerExceptions)
                     {
 
-                        ParseException parseexception = e as ParseException;
                         Debug.Log("no se ha podido borrar el objeto");
                         borrado = true;
 

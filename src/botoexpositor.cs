@@ -86,16 +86,13 @@ public class botoexpositor : MonoBehaviour {
 
 			} else {
 
-				ParseObject expositor = t.Result;
-				var resultado = expositor.DeleteAsync();
+				var resultado = t.Result.DeleteAsync();
 				//se espera a que termine el borrado antes de revisar su resultado
 				System.Threading.SpinWait.SpinUntil(() => resultado.IsCompleted);
 
 				if (resultado.IsFaulted || resultado.IsCanceled) {
 
 					foreach (var e in resultado.Exception.InnerExceptions) {
-
-						ParseException parseexception = e as ParseException;
 
 						Debug.Log ("no se ha podido borrar el objeto");
 						borrado = true;

@@ -189,7 +189,6 @@ public class photo : MonoBehaviour {
     /// </summary>
     IEnumerator uploadingobject()
     {
-        string eventoactual = PlayerPrefs.GetString("evento");
         ParseObject expositor = new ParseObject(this.eventoquery);
         expositor["nombre_expositor"] = this.nombre.text;
         expositor["titulo_expositor"] = this.titulo.text;
@@ -317,7 +316,6 @@ public class photo : MonoBehaviour {
     /// </summary>
     IEnumerator uploadingobjectpdf()
     {
-        string eventoactual = PlayerPrefs.GetString("evento");
         ParseObject documento = new ParseObject(this.eventoquery);
         documento["nombre_doc"] = this.nombre.text;
         documento["documento"] = archivo;

@@ -29,8 +29,6 @@ public class retrieveagenda : MonoBehaviour {
     /// </summary>
     public void reset(string day)
     {
-        string dia = day;
-
         indice = 0;
         eventoctual = PlayerPrefs.GetString("evento");
         // Deletes existing rows first so the rebuild never duplicates entries.
@@ -40,7 +38,7 @@ public class retrieveagenda : MonoBehaviour {
             Destroy(hijos[i]);
         }
 
-        recibiendo(dia);
+        recibiendo(day);
     }
     // Use this for initialization
     void Start () {
@@ -141,8 +139,7 @@ public class retrieveagenda : MonoBehaviour {
     public void recibiendo(string dia)
 
     {
-        string day = dia;
-        diaactual = day;
+        diaactual = dia;
 
         loading.SetActive(true);
         indice = 0;
@@ -151,7 +148,7 @@ public class retrieveagenda : MonoBehaviour {
 
         // Every agenda row of the current event with an hour, minutes and name on the day asked
         // for, in creation order.
-        var query = new ParseQuery<ParseObject>(eventoctual).WhereExists("hora_agenda").WhereExists("min_agenda").WhereExists("accion_agenda").WhereEqualTo("dia", day).OrderBy("createdAt").ThenBy("createdAt");
+        var query = new ParseQuery<ParseObject>(eventoctual).WhereExists("hora_agenda").WhereExists("min_agenda").WhereExists("accion_agenda").WhereEqualTo("dia", dia).OrderBy("createdAt").ThenBy("createdAt");
 
        
 

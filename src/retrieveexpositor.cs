@@ -77,7 +77,6 @@ public class retrieveexpositor : MonoBehaviour {
 	}
 	public void recibiendo(){
 		
-		string eventoquery = PlayerPrefs.GetString ("evento");
 		loading.SetActive (true);
 		indice = 0;
 		Debug.Log ("buscando");

@@ -21,12 +21,11 @@ public class signin : MonoBehaviour {
     // Use this for initialization
     void Start () {
         // Initialize must run before any ParseObject is saved elsewhere in the scene.
-        var serverURI = serverstring;
         ParseClient.Initialize(new ParseClient.Configuration
         {
             ApplicationId = AplicacionId,
             WindowsKey = NetKey,
-            Server = serverURI
+            Server = serverstring
            
         });
        
